@@ -142,9 +142,9 @@ public class StartManage : MonoBehaviour
     //退出游戏面板确定按钮
     public void OnQuitButton()
     {
-        // The same 30-day-month minute stamp as OffLineGold. It is taken before SaveJson so the
-        // saved file carries the quit time.
-        AllManage.TimeValue = (DateTime.Now.Month * 30 * 24 * 60) + (DateTime.Now.Day * 24 * 60) + (DateTime.Now.Hour * 60) + DateTime.Now.Minute;//退出游戏去当前时间计算总分钟
+        // The same minute stamp as OffLineGold. It is taken before SaveJson so the saved file
+        // carries the quit time.
+        AllManage.TimeValue = (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMinute);//退出游戏去当前时间计算总分钟
         GameObject aa = Instantiate(buttonAudio);
         Destroy(aa, 1);
         SaveJson();//保存数据
@@ -278,17 +278,15 @@ public class StartManage : MonoBehaviour
                 awardPanel.SetActive(true);//开启奖励面板
                 awardGoldCountText.text = 200 + "金币";//奖励面板金币显示200
                 awardGoldCount = 200;//奖励的金币为200
-                AllManage.TimeValue = (DateTime.Now.Month * 30 * 24 * 60) + (DateTime.Now.Day * 24 * 60) + (DateTime.Now.Hour * 60) + DateTime.Now.Minute;//记录当前时间
+                AllManage.TimeValue = (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMinute);//记录当前时间
 
             }
             else//判断时间节点产生奖励
             {
                 awardMessage.text = "嗨！欢迎回来！您不在的这段时间里系统为您增加收益";//奖励面板提示消息
-                // Minute-of-year stamp using a flat 30-day month: Month*43200 + Day*1440 + Hour*60
-                // + Minute. Example: 3 May 14:05 gives 5*43200 + 3*1440 + 14*60 + 5 = 221165. The
-                // year is not included, so a January stamp compared with a December one gives a
-                // negative gap and no tier matches.
-                int nowValuetime = (DateTime.Now.Month * 30 * 24 * 60) + (DateTime.Now.Day * 24 * 60) + (DateTime.Now.Hour * 60) + DateTime.Now.Minute;//获取当前时间
+                // Whole minutes of UTC time since 0001-01-01, so the gap holds across months and
+                // years.
+                int nowValuetime = (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMinute);//获取当前时间
                 // The tiers are contiguous integer ranges on the gap in minutes. A gap under 30
                 // minutes, or a negative one, falls through every branch, so the panel stays
                 // hidden and awardGoldCount keeps its previous value.

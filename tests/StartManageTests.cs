@@ -30,7 +30,7 @@ public class StartManageTests
 
     private static int Stamp()//与StartManage相同的当前总分钟
     {
-        return (DateTime.Now.Month * 30 * 24 * 60) + (DateTime.Now.Day * 24 * 60) + (DateTime.Now.Hour * 60) + DateTime.Now.Minute;
+        return (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMinute);
     }
 
     private static void Saved(int minutesAgo, float goldUpValue)//写入若干分钟前退出的存档
@@ -129,6 +129,7 @@ public class StartManageTests
     [Theory]
     [InlineData(10, 100f, false, 0, 0)]//30分钟以内没有奖励
     [InlineData(720, 100f, true, 50, 54)]//12小时-1天只随机0-4
+    [InlineData(44640, 100f, true, 800, 899)]//31天前退出，必然跨月
     [InlineData(86400, 300f, true, 2000, 2000)]//60天以上固定2000，不加成
     public void OfflineRewardFollowsTheTimeAway(int minutesAgo, float goldUpValue, bool open, int min, int max)
     {
