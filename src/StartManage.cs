@@ -126,8 +126,8 @@ public class StartManage : MonoBehaviour
     //退出游戏按钮
     public void OnQuitGameButton()
     {
-        GameObject a = Instantiate(buttonAudio);
-        Destroy(a, 1);
+        GameObject audio = Instantiate(buttonAudio);
+        Destroy(audio, 1);
         quitPanel.SetActive(true);//退出游戏面板启动
     }
 
@@ -135,8 +135,8 @@ public class StartManage : MonoBehaviour
     //退出游戏面板关闭按钮
     public void OnQuitColseButton()
     {
-        GameObject a = Instantiate(buttonAudio);
-        Destroy(a, 1);
+        GameObject audio = Instantiate(buttonAudio);
+        Destroy(audio, 1);
         quitPanel.SetActive(false);//退出游戏面板关闭
     }
     //退出游戏面板确定按钮
@@ -145,8 +145,8 @@ public class StartManage : MonoBehaviour
         // The same minute stamp as OffLineGold. It is taken before SaveJson so the saved file
         // carries the quit time.
         AllManage.TimeValue = (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMinute);//退出游戏去当前时间计算总分钟
-        GameObject aa = Instantiate(buttonAudio);
-        Destroy(aa, 1);
+        GameObject audio = Instantiate(buttonAudio);
+        Destroy(audio, 1);
         SaveJson();//保存数据
         #region OPPO广告
 
@@ -235,8 +235,8 @@ public class StartManage : MonoBehaviour
     #region 跳转排行榜
     public void OnStartRanKingButton()
     {
-        GameObject a = Instantiate(buttonAudio);
-        Destroy(a, 1);
+        GameObject audio = Instantiate(buttonAudio);
+        Destroy(audio, 1);
         SceneManager.LoadScene(2);//进入排行榜界面
     }
     #endregion
