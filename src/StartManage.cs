@@ -358,14 +358,14 @@ public class StartManage : MonoBehaviour
                     awardGoldCountText.text = (int)((500 + randomtime) * ((int)AllManage.goldUpValue / 100f)) + "金币";//奖励面板金币显示
                     awardGoldCount = (int)((500 + randomtime) * ((int)AllManage.goldUpValue / 100f));//赋值金币
                 }
-                else if (nowValuetime - AllManage.TimeValue >= 43200 && nowValuetime - AllManage.TimeValue <= (86399))//判断时间节点产生奖励30天-60天
+                else if (nowValuetime - AllManage.TimeValue >= 43200 && nowValuetime - AllManage.TimeValue <= 86399)//判断时间节点产生奖励30天-60天
                 {
                     awardPanel.SetActive(true);//开启奖励面板
                     int randomtime = UnityEngine.Random.Range(0, 100);//获取随机值
                     awardGoldCountText.text = (int)((800 + randomtime) * ((int)AllManage.goldUpValue / 100f)) + "金币";//奖励面板金币显示
                     awardGoldCount = (int)((800 + randomtime) * ((int)AllManage.goldUpValue / 100f));//赋值金币
                 }
-                else if (nowValuetime - AllManage.TimeValue >= (86400))//超过60天离线，直接赠送两千金币
+                else if (nowValuetime - AllManage.TimeValue >= 86400)//超过60天离线，直接赠送两千金币
                 {
                     awardPanel.SetActive(true);//开启奖励面板
                     awardGoldCountText.text = 2000 + "金币";//奖励面板金币显示
