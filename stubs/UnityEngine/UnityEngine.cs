@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            T copy = (T)((Object)original).MemberwiseClone();
+            T copy = (T)original.MemberwiseClone();
             copy.name = original.name + "(Clone)";
             return copy;
         }
